@@ -1,0 +1,18 @@
+namespace CandidateSchedulingApp.Hws
+{
+	using System;
+	using System.Xml.Serialization;
+	using System.Web.Services;
+	using System.Web.Services.Protocols;
+
+	/// <remarks/>
+	[XmlTypeAttribute(Namespace="http://microsoft.com/Biztalk2004/Hws/Hwsservice")]
+	public enum ActivityType {
+
+		/// <remarks/>
+		Action,
+
+		/// <remarks/>
+		ActivityModel,
+	}
+}

@@ -1,0 +1,20 @@
+namespace CandidateSchedulingApp.Hws
+{
+	using System.Xml.Serialization;
+	using System.Web.Services;
+	using System.Web.Services.Protocols;
+
+	/// <remarks/>
+	[XmlTypeAttribute(Namespace="http://microsoft.com/Biztalk2004/Hws/Hwsservice")]
+	public enum InterruptLevel {
+
+		/// <remarks/>
+		ActionInstance,
+
+		/// <remarks/>
+		ActivityModelInstance,
+
+		/// <remarks/>
+		ActivityFlow,
+	}
+}

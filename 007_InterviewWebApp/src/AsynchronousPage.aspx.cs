@@ -1,0 +1,37 @@
+/*
+ * Page with no behavior of its own: Page_Load is wired during Init but does nothing, so requests
+ * render only the page's markup.
+ */
+namespace InterviewWebApp
+{
+	using System;
+
+	public class AsyncPage : System.Web.UI.Page
+	{
+		
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			
+		}
+
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: This call is required by the ASP.NET Web Form Designer.
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		Required method for Designer support - do not modify
+		///		the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{    
+            this.Load += new System.EventHandler(this.Page_Load);
+        }
+		#endregion
+    }
+}
