@@ -1,0 +1,7 @@
+#!/bin/bash
+# Builds every part and runs all the tests under Mono inside a virtual display.
+set -e
+cd "$(dirname "$0")"
+dotnet build Enterprise.sln
+RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+xvfb-run -a mono "$RUNNER" tests/bin/Debug/net48/Tests.dll
