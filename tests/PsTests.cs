@@ -19,26 +19,41 @@ public class PsTests : IDisposable
 	public void Dispose()
 	{
 		sleeper.Kill();
+		sleeper.WaitForExit();
 		sleeper.Dispose();
 	}
 
 	static string[] Rows(string output) =>
 		output.Split('\n').SkipWhile(l => !l.StartsWith("-----")).Skip(1).Where(l => l.Trim().Length > 0).ToArray();
 
+	/// <summary>
+	/// Runs PS; a process of the machine that exits while PS reads it ends the listing (as on
+	/// Windows), so such a run is tried again.
+	/// </summary>
+	static string Ps(string args)
+	{
+		string output = Repo.Run(Exe, args);
+		for (int i = 0; i < 3 && output.Contains("has exited"); i++)
+			output = Repo.Run(Exe, args);
+		return output;
+	}
+
+	static string[] Fields(string row) => row.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+
 	[Fact]
 	public void ListsLocalProcessesSortedById()
 	{
-		string output = Repo.Run(Exe, "");
+		string output = Ps("");
 		Assert.Contains(Header, output);
-		int[] ids = Rows(output).Select(r => int.Parse(r.Substring(0, 4))).ToArray();
-		Assert.Contains(sleeper.Id, ids);
+		int[] ids = Rows(output).Select(r => int.Parse(Fields(r)[0])).ToArray();
+		Assert.True(ids.Contains(sleeper.Id), output);
 		Assert.Equal(ids.OrderBy(i => i), ids);
 	}
 
 	[Fact]
 	public void SortsByName()
 	{
-		string[] names = Rows(Repo.Run(Exe, "-sn")).Select(r => r.Substring(5).Split(' ')[0]).ToArray();
+		string[] names = Rows(Ps("-sn")).Select(r => Fields(r)[1]).ToArray();
 		Assert.Contains("sleep", names);
 		Assert.Equal(names.OrderBy(n => n, StringComparer.CurrentCulture), names);
 	}
@@ -46,9 +61,9 @@ public class PsTests : IDisposable
 	[Fact]
 	public void ListsTheNamedMachine()
 	{
-		string output = Repo.Run(Exe, "-m " + Environment.MachineName);
+		string output = Ps("-m " + Environment.MachineName);
 		Assert.Contains(Header, output);
-		Assert.Contains(Rows(output), r => r.StartsWith(string.Format("{0,4} sleep", sleeper.Id)));
+		Assert.Contains(Rows(output), r => Fields(r)[0] == sleeper.Id.ToString() && Fields(r)[1] == "sleep");
 	}
 
 	[Theory]
@@ -59,7 +74,7 @@ public class PsTests : IDisposable
 	[InlineData("-p abc", "Error: Input string was not in a correct format.")]
 	public void PrintsHelpWithTheError(string args, string error)
 	{
-		string output = Repo.Run(Exe, args);
+		string output = Ps(args);
 		Assert.Contains("Syntax: PS [-p Process ID -d -t -td] [-m Machine Name [-si|-sn] -x]", output);
 		if (error != null)
 			Assert.Contains(error, output);
@@ -69,7 +84,7 @@ public class PsTests : IDisposable
 	[Fact]
 	public void UnknownProcessIsReported()
 	{
-		string output = Repo.Run(Exe, "-p 999999");
+		string output = Ps("-p 999999");
 		Assert.Contains("Error: Can't find process", output);
 		Assert.DoesNotContain("Syntax:", output);
 	}
@@ -87,8 +102,8 @@ public class PsTests : IDisposable
 	[Fact]
 	public void DetailsOneProcessThroughTheWindowsStandIn()
 	{
-		string output = Repo.Run(Exe, "-p " + sleeper.Id);
-		Assert.Contains(string.Format("{0,4} sleep", sleeper.Id), output);
+		string output = Ps("-p " + sleeper.Id);
+		Assert.Contains(string.Format("\n{0,4} sleep\n", sleeper.Id), output);
 		Assert.Contains("   File---", output);
 		Assert.Contains("   Memory---", output);
 		Assert.Contains("   KERNEL  GDI  USER", output);
@@ -110,7 +125,7 @@ public class PsTests : IDisposable
 	[InlineData("-td", true, true)]
 	public void AddsModulesAndThreads(string args, bool modules, bool threads)
 	{
-		string output = Repo.Run(Exe, "-p " + sleeper.Id + " " + args);
+		string output = Ps("-p " + sleeper.Id + " " + args);
 		Assert.Equal(modules, output.Contains("loaded modules"));
 		Assert.Equal(threads, output.Contains("running threads"));
 		Assert.Contains("sleep 30", output);
@@ -119,10 +134,10 @@ public class PsTests : IDisposable
 	[Fact]
 	public void DetailsEveryProcess()
 	{
-		string output = Repo.Run(Exe, "-x");
+		string output = Ps("-x");
 		int blocks = output.Split('\n').Count(l => l.StartsWith("   Local Information---"));
 		Assert.True(blocks > 1, output);
-		Assert.Contains("sleep 30\n", output);
+		Assert.True(output.Contains("sleep 30\n"), output);
 		Assert.DoesNotContain("Exception", output);
 	}
 }

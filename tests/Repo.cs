@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+// DoScan runs in its own working folder, and the web tests share one host: one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Finds the parts' build output from the test assembly, and runs their programs under Mono as a
 /// user would.

@@ -122,6 +122,17 @@ namespace BackgroundProcess
             base.ResumeLayout(false);
         }
 
+        private void startScan_Click(object sender, EventArgs e)
+        {
+            ActivityIndicator indicator = new ActivityIndicator();
+            indicator.CancelButtonPushed += new ActivityIndicator.CancelButtonPushedEventHandler(this.CancelButtonPushed);
+            this.myHandler = new MessageHandler(indicator.SetMessageText);
+            this.myScanner = new FileSystemScan();
+            this.activeThread = new Thread(new ThreadStart(this.myScanner.StartScan));
+            this.activeThread.Start();
+            indicator.ShowDialog(this);
+        }
+
         private void CancelButtonPushed(object sender, EventArgs e)
         {
             // Interrupt raises ThreadInterruptedException in that thread only when it is, or next
