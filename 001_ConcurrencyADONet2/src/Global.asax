@@ -1,0 +1,1 @@
+<%@ Application Inherits="ConcurrencyADONet2.Global" %>
