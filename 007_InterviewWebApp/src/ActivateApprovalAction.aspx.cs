@@ -110,6 +110,45 @@ namespace InterviewWebApp
         }
 		#endregion
 
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			_HwsService = new Hws.HwsService();
+
+			//the ids come with every request, the click handlers need them too
+			_FlowId = new Guid( Request.QueryString["FlowId"] );
+			_PrevTaskId = new Guid( Request.QueryString["PrevTaskId"] );
+			_AMActivation = Request.QueryString["ActivityModelId"] != null;
+
+			//the previous task's message holds the instance ids and the payloads
+			taskXml.LoadXml( _HwsService.GetTaskMessage( _PrevTaskId, null ) );
+			_ActivityModelInstanceId = new Guid( taskXml.SelectSingleNode("//HwsSection/ActivityModelInstanceID").InnerText );
+			_ParentActionInstanceId = new Guid( taskXml.SelectSingleNode("//HwsSection/ActionInstanceID").InnerText );
+
+			if (_AMActivation)
+			{
+				_ActivityModelId = new Guid( Request.QueryString["ActivityModelId"] );
+				_ActivationBlockId = new Guid( Request.QueryString["ActivationBlockId"] );
+				_Parameters = _HwsService.GetActivityModelParameters( _ActivityModelId, _ActivationBlockId, null );
+			}
+			else
+				_Parameters[0] = _HwsService.GetActionParameters( new Guid( Request.QueryString["ActionTypeId"] ), null );
+
+			if( !IsPostBack )
+			{
+				UpdateCandidateName( _HwsService.GetActivityFlowInfo( _FlowId, Hws.ActivityFlowDetailLevel.ActivityFlowLevel, null ).ActivityFlowProperties );
+				taskNameLabel.Text = _AMActivation ? _Parameters[0].Action.StepName : _Parameters[0].Action.Name;
+				taskDescLabel.Text = _AMActivation ? _Parameters[0].Action.StepDescription : _Parameters[0].Action.Description;
+
+				//the people the service allows as approvers
+				Hws.Actors actors = _HwsService.GetActionTargetList( _FlowId, _Parameters[0].Action.ActionTypeID, _ActivityModelId, _ParentActionInstanceId, _PrevTaskId, null );
+				foreach( Hws.Actor actor in actors.ActorList )
+					targetList.Items.Add( new ListItem( actor.Name ) );
+
+				// Start stays off until an approver is added.
+				startBtn.Enabled = false;
+			}
+		}
+
         private void AddTargetBtn_Click(object sender, System.EventArgs e)
 		{
             // Typed text wins over the selection, so the list selection is ignored whenever

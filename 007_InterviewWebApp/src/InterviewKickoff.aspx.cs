@@ -61,6 +61,20 @@ namespace InterviewWebApp
         }
 		#endregion
 
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			_HwsService = new Hws.HwsService();
+
+			//the ids come with every request, the click handlers need them too
+			_FlowId = new Guid( Request.QueryString["FlowId"] );
+			_ActModelId = new Guid( Request.QueryString["ActivityModelId"] );
+			_ActBlockId = new Guid( Request.QueryString["ActivationBlockId"] );
+			_PrevTaskId = new Guid( Request.QueryString["PrevTaskId"] );
+
+			if( !IsPostBack )
+				UpdateCandidateName( _HwsService.GetActivityFlowInfo( _FlowId, Hws.ActivityFlowDetailLevel.ActivityFlowLevel, null ).ActivityFlowProperties );
+		}
+
 		private void AddBtn_Click(object sender, System.EventArgs e)
 		{
 			// Empty input is ignored; duplicates are allowed, and each becomes its own Approver

@@ -79,6 +79,37 @@ namespace InterviewWebApp
                 "<h2 class=\"error\">" + errorMessage + "</h2>"));
         }
 
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            this._HwsService = new HwsService();
+
+            // The ids come with every request; the submit handler needs them too.
+            this._FlowId = new Guid(this.Request.QueryString["FlowId"]);
+            this._TaskId = new Guid(this.Request.QueryString["TaskId"]);
+
+            // A link that already carries the answer is processed at once, and nothing else.
+            if (this.Request.QueryString["Response"] != null)
+            {
+                this.ProcessImmediateResponse();
+                return;
+            }
+
+            if (!this.IsPostBack)
+            {
+                XmlDocument taskMessage = new XmlDocument();
+                taskMessage.LoadXml(this._HwsService.GetTaskMessage(this._TaskId, null));
+                this.issueLabel.Text = HttpUtility.HtmlEncode(taskMessage.SelectSingleNode("//ActionSection/Issue").InnerText);
+
+                ActivityFlow flow = this._HwsService.GetActivityFlowInfo(this._FlowId, ActivityFlowDetailLevel.TaskLevel, null);
+                this.UpdateCandidateName(flow.ActivityFlowProperties);
+
+                // The comments of the reviewers who answered before.
+                foreach (TaskResponse response in flow.RootActionInstances.SelectMany(instance => instance.Tasks).SelectMany(task => task.Responses))
+                    foreach (ResourceProperty property in response.ResponseProperties.Where(property => property.Name == "ResponseText"))
+                        this.AppendComments(response.Responder, property.Value);
+            }
+        }
+
         //This method executes the users immediate response, and
         // reports back success or failure
         private void ProcessImmediateResponse()
