@@ -24,7 +24,7 @@ if curl -s -o /dev/null http://localhost/ConcurrencyADONet2/EmployeeList.aspx 2>
 fi
 
 # the web apps, each rooted at its part's src/ folder
-APPS=/ConcurrencyADONet2:$ROOT/001_ConcurrencyADONet2/src,/InterviewWebApp:$ROOT/007_InterviewWebApp/src,/HwsService:$ROOT/stubs/HwsService
+APPS=/ConcurrencyADONet2:$ROOT/001_ConcurrencyADONet2/src,/InterviewWebApp:$ROOT/007_InterviewWebApp/src,/CandidateSchedulingApp:$ROOT/002_CandidateSchedulingApp/src,/HwsService:$ROOT/stubs/HwsService
 [ -f $RUN/fastcgi.pid ] && kill "$(cat $RUN/fastcgi.pid)" 2>/dev/null || true
 rm -f $RUN/fastcgi.sock
 MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=$APPS --socket=unix:$RUN/fastcgi.sock \

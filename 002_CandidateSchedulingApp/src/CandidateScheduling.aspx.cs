@@ -15,7 +15,7 @@ namespace CandidateSchedulingApp
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using System.Web.UI.HtmlControls;
-    using CandidateSchedulingApp.Hws;
+    using InterviewWebApp.Hws;
     using System.Xml;
 
     /// <summary>
@@ -49,9 +49,9 @@ namespace CandidateSchedulingApp
         /// Matches property names exactly and case-sensitively, ignoring all other names. If a name
         /// repeats, the last value wins.
         /// </summary>
-        private void UpdateCandidateAndGroupName(CandidateSchedulingApp.Hws.ResourceProperty[] flowProperties)
+        private void UpdateCandidateAndGroupName(InterviewWebApp.Hws.ResourceProperty[] flowProperties)
         {
-            foreach(CandidateSchedulingApp.Hws.ResourceProperty property in flowProperties)
+            foreach(InterviewWebApp.Hws.ResourceProperty property in flowProperties)
             {
                 if(string.Compare(property.Name,"CandidateName") == 0)
                     candidateNameLabel.Text = property.Value;
@@ -60,6 +60,29 @@ namespace CandidateSchedulingApp
             }
         }
         
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            _HwsService = new HwsService();
+
+            // The link in the candidate's e-mail carries the flow and the candidate's address.
+            _FlowId = new Guid(Request.QueryString["FlowId"]);
+            candidateEmail = Request.QueryString["email"];
+
+            // The candidate's task is the flow's latest task aimed at that address.
+            ActivityFlow flow = _HwsService.GetActivityFlowInfo(_FlowId, ActivityFlowDetailLevel.TaskLevel, candidateEmail);
+            DateTime latest = DateTime.MinValue;
+            foreach(ActionInstance instance in flow.RootActionInstances)
+                foreach(Task task in instance.Tasks)
+                    if(task.Target == candidateEmail && task.TaskTimeStamp >= latest)
+                    {
+                        _TaskId = task.TaskID;
+                        latest = task.TaskTimeStamp;
+                    }
+
+            if(!IsPostBack)
+                UpdateCandidateAndGroupName(flow.ActivityFlowProperties);
+        }
+
         private void submitBtn_Click(object sender, System.EventArgs e)
         {
             XmlDocument responseXml = new XmlDocument();

@@ -5,6 +5,7 @@ namespace CandidateSchedulingApp.Hws
 	using System.Xml.Serialization;
 	using System.Web.Services;
 	using System.Web.Services.Protocols;
+	using InterviewWebApp.Hws;
 	
 	/// <remarks/>
 	[XmlTypeAttribute(Namespace="http://microsoft.com/Biztalk2004/Hws/Hwsservice")]
