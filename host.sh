@@ -19,7 +19,7 @@ if ! su postgres -c "psql -tAc \"SELECT 1 FROM pg_database WHERE datname = 'empl
 	PGPASSWORD=concurrency psql -q -h localhost -U concurrency -d employees -f 001_ConcurrencyADONet2/db/employees.sql
 fi
 
-if curl -s -o /dev/null http://localhost/ConcurrencyADONet2/EmployeeList.aspx 2>/dev/null && [ -f $RUN/fastcgi.pid ]; then
+if curl -sf -o /dev/null http://localhost/ConcurrencyADONet2/EmployeeList.aspx 2>/dev/null && [ -f $RUN/fastcgi.pid ]; then
 	exit 0
 fi
 
