@@ -30,7 +30,7 @@ rm -f $RUN/fastcgi.sock
 MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=$APPS --socket=unix:$RUN/fastcgi.sock \
 	--filename=$RUN/fastcgi.sock >$RUN/fastcgi.log 2>&1 &
 echo $! >$RUN/fastcgi.pid
-until [ -S $RUN/fastcgi.sock ]; do sleep 0.2; done
+until [ -S $RUN/fastcgi.sock ]; do kill -0 "$(cat $RUN/fastcgi.pid)" || { cat $RUN/fastcgi.log; exit 1; }; sleep 0.2; done
 chmod 666 $RUN/fastcgi.sock
 
 cat >$RUN/nginx.conf <<CONF

@@ -137,4 +137,18 @@ public class EmployeeListTests
 		List<string> inDb = browser.Rows("grdErroredInDB")[1];
 		Assert.Equal(new[] { "3", "Sales Representative", "9999" }, new[] { inDb[0], inDb[3], inDb[6] });
 	}
+
+	[Theory]
+	[InlineData("optContinueUpdateOnError")]
+	[InlineData("optRowUpdated")]
+	public void RowThatTheDatabaseRefusesShowsItsErrorNotAConcurrencyViolation(string mode)
+	{
+		browser.Click("Edit", 1);
+		browser.Click("Update", 0, new Dictionary<string, string> { { "txtFirstName", "Bartholomews" }, { "txtTitle", "Chief Executive" } });
+
+		browser.Click("Save", 0, new Dictionary<string, string> { { "UpdateMode", mode } });
+
+		Assert.Equal("22001: value too long for type character varying(10)", browser.Text("lblMessage"));
+		Assert.Equal("Vice President, Sales", DbTitle(2));
+	}
 }

@@ -67,6 +67,8 @@ public class InterviewWebAppTests
 		browser.Click("StartBtn", 0, new Dictionary<string, string> { { "AAEdit", "carol-" + suffix } });
 		Assert.Equal(System.Net.HttpStatusCode.Found, browser.Status);
 		Assert.EndsWith("InterviewWebApp.aspx?FlowId=" + Flow, browser.Location);
+		browser.Get(new Uri(browser.Url, browser.Location).ToString());
+		Assert.Equal(System.Net.HttpStatusCode.OK, browser.Status);
 		Assert.Empty(TasksFor(alice));
 		string issue = Message(TasksFor(bob).Single().TaskID).SelectSingleNode("//ActionSection/Issue").InnerText;
 		Assert.Contains("Jane Doe", issue);

@@ -101,12 +101,14 @@ namespace ConcurrencyADONet2
 		}
 
 		/// <summary>
-		/// A row whose UPDATE found no record was changed by another writer: it keeps its edits and
-		/// an error, and the update goes on with the next row.
+		/// A row whose UPDATE ran without error and found no record (which some adapters already
+		/// report as a DBConcurrencyException) was changed by another writer: it keeps its edits and
+		/// an error, and the update goes on with the next row. An UPDATE that the database refused is
+		/// left to the adapter, which throws the database's exception.
 		/// </summary>
 		private static void OnRowUpdated(object sender, NpgsqlRowUpdatedEventArgs e)
 		{
-			if (e.StatementType == System.Data.StatementType.Update && e.RecordsAffected == 0)
+			if (e.StatementType == System.Data.StatementType.Update && (e.Errors == null || e.Errors is DBConcurrencyException) && e.RecordsAffected == 0)
 			{
 				e.Row.RowError = ConcurrencyError;
 				e.Status = UpdateStatus.SkipCurrentRow;
