@@ -44,12 +44,12 @@ public class EmployeeListTests
 	/// <summary>The grid's row for this employee: its cells after the button column.</summary>
 	List<string> Row(string grid, int id) => browser.Rows(grid).FirstOrDefault(r => r.Count > 1 && r[1] == id.ToString());
 
-	void EditTitle(int id, string title, string birthDate = null)
+	void EditTitle(int id, string title, string firstName = null)
 	{
 		browser.Click("Edit", id - 1);
 		var fields = new Dictionary<string, string> { { "txtTitle", title } };
-		if (birthDate != null)
-			fields["txtBirthDate"] = birthDate;
+		if (firstName != null)
+			fields["txtFirstName"] = firstName;
 		browser.Click("Update", 0, fields);
 	}
 
@@ -143,8 +143,7 @@ public class EmployeeListTests
 	[InlineData("optRowUpdated")]
 	public void RowThatTheDatabaseRefusesShowsItsErrorNotAConcurrencyViolation(string mode)
 	{
-		browser.Click("Edit", 1);
-		browser.Click("Update", 0, new Dictionary<string, string> { { "txtFirstName", "Bartholomews" }, { "txtTitle", "Chief Executive" } });
+		EditTitle(2, "Chief Executive", firstName: "Bartholomews");
 
 		browser.Click("Save", 0, new Dictionary<string, string> { { "UpdateMode", mode } });
 
