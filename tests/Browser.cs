@@ -14,13 +14,16 @@ using System.Web;
 /// </summary>
 class Browser
 {
-	readonly CookieContainer cookies = new CookieContainer();
+	CookieContainer cookies = new CookieContainer();
 	public Uri Url { get; private set; }
 	public string Html { get; private set; }
 	public HttpStatusCode Status { get; private set; }
 	public string Location { get; private set; }
 
 	public string Get(string url) => Send(new Uri(url), null);
+
+	/// <summary>Drops the cookies, as when the server's session has expired.</summary>
+	public void EndSession() => cookies = new CookieContainer();
 
 	/// <summary>Pushes the index-th submit button showing this text, or named so; fields are matched by name or its last part.</summary>
 	public string Click(string button, int index = 0, IDictionary<string, string> fields = null)

@@ -78,12 +78,22 @@ public class EmployeeListTests
 	public void DateThatDoesNotParseLeavesTheRowUnchanged()
 	{
 		browser.Click("Edit", 1);
-		string editing = browser.Html;
-		browser.Click("Update", 0, new Dictionary<string, string> { { "txtTitle", "Chief Executive" }, { "txtBirthDate", "not a date" } });
-		Assert.Equal(System.Net.HttpStatusCode.InternalServerError, browser.Status);
-		Assert.Equal(editing, browser.Html);
+		browser.Click("Update", 0, new Dictionary<string, string> { { "txtTitle", "Chief Executive" }, { "txtBirthDate", "19/02/1952" } });
+		Assert.Equal(System.Net.HttpStatusCode.OK, browser.Status);
+		Assert.Equal("String was not recognized as a valid DateTime.", browser.Text("lblMessage"));
+		Assert.Contains("value=\"19/02/1952\"", browser.Html);
 		browser.Click("Cancel");
 		Assert.Equal("Vice President, Sales", Row("grdEmployees", 2)[4]);
+	}
+
+	[Fact]
+	public void PostbackAfterTheSessionEndedReadsTheDatabaseAgain()
+	{
+		Sql("UPDATE employees SET title = 'Retired' WHERE employeeid = 4");
+		browser.EndSession();
+		browser.Click("Cancel Changes");
+		Assert.Equal(System.Net.HttpStatusCode.OK, browser.Status);
+		Assert.Equal("Retired", Row("grdEmployees", 4)[4]);
 	}
 
 	[Fact]

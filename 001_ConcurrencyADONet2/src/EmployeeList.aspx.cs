@@ -68,8 +68,10 @@ namespace ConcurrencyADONet2
 			else
 			{	//	in caso di postback riusa il dataset precaricato in sessione
 				lblMessage.Text = "";
-				// If the session entry is gone, the cast yields null and reading Employee on the
-				// next line throws.
+				// If the session entry is gone (the session expired), the dataset is read again
+				// from the database, as on the first request.
+				if(Session["oDs"] == null)
+					GetEmployees();
 				oDsAllEmployees = (dsEmployee)Session["oDs"];
 				DataView oView = new DataView(oDsAllEmployees.Employee);
 				// The data source is set without binding; the click and grid handlers that run
@@ -182,11 +184,20 @@ namespace ConcurrencyADONet2
 			TextBox txtTitle = (TextBox)e.Item.FindControl("txtTitle");
 			string strTitle = txtTitle.Text;
 			TextBox txtBirthDate = (TextBox)e.Item.FindControl("txtBirthDate");
-			// Text that cannot be parsed as a date throws FormatException here, before any row
-			// value is assigned, so the in-memory row stays unchanged.
-			DateTime datBirthDate = Convert.ToDateTime(txtBirthDate.Text);
-			TextBox txtHireDate = (TextBox)e.Item.FindControl("txtHireDate");
-			DateTime datHireDate = Convert.ToDateTime(txtHireDate.Text);
+			// Text that cannot be parsed as a date is reported through lblMessage before any row
+			// value is assigned, so the in-memory row stays unchanged and the row stays in edit.
+			DateTime datBirthDate, datHireDate;
+			try
+			{
+				datBirthDate = Convert.ToDateTime(txtBirthDate.Text);
+				TextBox txtHireDate = (TextBox)e.Item.FindControl("txtHireDate");
+				datHireDate = Convert.ToDateTime(txtHireDate.Text);
+			}
+			catch (FormatException exc)
+			{
+				lblMessage.Text = exc.Message;
+				return;
+			}
 			TextBox txtExtension = (TextBox)e.Item.FindControl("txtExtension");
 			string strExtension = txtExtension.Text;
 				
