@@ -27,8 +27,8 @@ public class PsTests : IDisposable
 		output.Split('\n').SkipWhile(l => !l.StartsWith("-----")).Skip(1).Where(l => l.Trim().Length > 0).ToArray();
 
 	/// <summary>
-	/// Runs PS; a process of the machine that exits while PS reads it ends the listing (as on
-	/// Windows), so such a run is tried again.
+	/// Runs PS; a process of the machine that exits while PS reads it prints an error row in place
+	/// of its own, so such a run is tried again.
 	/// </summary>
 	static string Ps(string args)
 	{
@@ -129,6 +129,26 @@ public class PsTests : IDisposable
 		Assert.Equal(modules, output.Contains("loaded modules"));
 		Assert.Equal(threads, output.Contains("running threads"));
 		Assert.Contains("sleep 30", output);
+	}
+
+	[Fact]
+	public void FiguresAbove32BitsAreShownWhole()
+	{
+		// 5 GB of address space reserved, not touched
+		IntPtr block = System.Runtime.InteropServices.Marshal.AllocHGlobal(new IntPtr(5L << 30));
+		try
+		{
+			int pid = Process.GetCurrentProcess().Id;
+			string[] lines = Ps("-p " + pid + " -d").Split('\n');
+			string[] memory = lines[Array.FindIndex(lines, l => l.StartsWith("   Priv ")) + 1].Split(new[] { ' ', '/' }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.True(long.Parse(memory[3]) >= 5L << 20, string.Join("\n", lines));
+			string start = lines[Array.FindIndex(lines, l => l.StartsWith("-----")) + 1].Split('-')[0];
+			Assert.Contains("\n" + start + "-", "\n" + System.IO.File.ReadAllText("/proc/" + pid + "/maps"));
+		}
+		finally
+		{
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(block);
+		}
 	}
 
 	[Fact]

@@ -85,10 +85,10 @@ class ProcessMgr
 	{
 		// Starts from the largest nonzero unit and drops the zero units above it, always padding
 		// to 13 characters so the result fills a time column; e.g. 1 min 5.25 s gives "
-		// 01:05.250", which is 6+1+2+1+3 characters.
-		if (t.Hours != 0)
+		// 01:05.250", which is 6+1+2+1+3 characters. Whole days are counted in the hours.
+		if (t.TotalHours >= 1)
 		{
-			return String.Format("{0,3:000}:{1,2:00}:{2,2:00}.{3,3:000}", t.Hours, t.Minutes, t.Seconds, t.Milliseconds);
+			return String.Format("{0,3:000}:{1,2:00}:{2,2:00}.{3,3:000}", (int)t.TotalHours, t.Minutes, t.Seconds, t.Milliseconds);
 		}
 		else if (t.Minutes != 0)
 		{
@@ -116,7 +116,7 @@ class ProcessMgr
 	DumpMemoryInfo			- format memory usage information
 	Return Codes:none
 	********************************************************************/
-	public static void DumpMemoryInfo(int WorkingSet, int VirtualMemorySize, int PrivateMemorySize, int PagedMemorySize, int PagedSystemMemorySize, int NonpagedSystemMemorySize, int PeakPagedMemorySize, int PeakVirtualMemorySize, int PeakWorkingSet)
+	public static void DumpMemoryInfo(long WorkingSet, long VirtualMemorySize, long PrivateMemorySize, long PagedMemorySize, long PagedSystemMemorySize, long NonpagedSystemMemorySize, long PeakPagedMemorySize, long PeakVirtualMemorySize, long PeakWorkingSet)
 	{
 		try
 		{
@@ -169,7 +169,7 @@ class ProcessMgr
 		Console.Write
 		(
 			"{0,8:x}-{1,8:x} {2,4:D}k {3,-39}",
-			Module.BaseAddress.ToInt32(), Module.BaseAddress.ToInt32() + Module.ModuleMemorySize,
+			Module.BaseAddress.ToInt64(), Module.BaseAddress.ToInt64() + Module.ModuleMemorySize,
 			Module.ModuleMemorySize / 1024, Module.FileName
 		);
 
@@ -309,8 +309,8 @@ class ProcessMgr
 
 			Console.WriteLine("_______________________________________________________________________________");
 			Console.WriteLine("{0,4} {1}", PID, RunningProcess.ProcessName);
-			// A Win32Exception from these property reads ends the report at this point, because
-			// only the outer catch handles it.
+			// A Win32Exception from these property reads, or a NotSupportedException for a remote
+			// machine, ends the report at this point, because only the outer catches handle it.
 			Console.WriteLine
 			(
 				"     (base priority {0} -- {1} -- {2}) since {3}\n",
@@ -334,13 +334,13 @@ class ProcessMgr
 			}
 
 			Console.WriteLine("\n   Memory--------------------------------------------------------------------");
-			// Arguments are positional and all of type int, so their order must match
+			// Arguments are positional and all of type long, so their order must match
 			// DumpMemoryInfo's parameter list exactly; a swap would still compile.
 			DumpMemoryInfo
 			(
-				RunningProcess.WorkingSet, RunningProcess.VirtualMemorySize, RunningProcess.PrivateMemorySize,
-				RunningProcess.PagedMemorySize, RunningProcess.PagedSystemMemorySize, RunningProcess.NonpagedSystemMemorySize,
-				RunningProcess.PeakPagedMemorySize, RunningProcess.PeakVirtualMemorySize, RunningProcess.PeakWorkingSet
+				RunningProcess.WorkingSet64, RunningProcess.VirtualMemorySize64, RunningProcess.PrivateMemorySize64,
+				RunningProcess.PagedMemorySize64, RunningProcess.PagedSystemMemorySize64, RunningProcess.NonpagedSystemMemorySize64,
+				RunningProcess.PeakPagedMemorySize64, RunningProcess.PeakVirtualMemorySize64, RunningProcess.PeakWorkingSet64
 			);
 
 			// The machine counts as local when it is named "." or named by its own name, compared
@@ -388,11 +388,19 @@ class ProcessMgr
 		}
         catch(ArgumentException e)
         {
-            // Only ArgumentException and Win32Exception are handled here; every other exception
-            // propagates to the caller.
+            // Only these exceptions are handled here: an unknown ID, a denied read, a remote
+            // machine and a process that has exited; every other exception propagates to the caller.
             Console.WriteLine("Error: {0}", e.Message);
         }
 		catch (Win32Exception e)
+		{
+            Console.WriteLine("Error: {0}", e.Message);
+		}
+		catch (NotSupportedException e)
+		{
+            Console.WriteLine("Error: {0}", e.Message);
+		}
+		catch (InvalidOperationException e)
 		{
             Console.WriteLine("Error: {0}", e.Message);
 		}
@@ -404,20 +412,28 @@ class ProcessMgr
 	public static void DumpProcess (Process CurrentProcess)
 	{
 		// Fills g_szFormat in the same column order as the header from DumpProcessList; memory is
-		// private bytes in KB, e.g. 3,145,728 bytes shows as 3072.
-		Console.WriteLine
-		(
-			g_szFormat,
-			CurrentProcess.Id.ToString(),
-			CurrentProcess.ProcessName,
-			CurrentProcess.BasePriority.ToString(),
-			CurrentProcess.Threads.Count.ToString(),
-			CurrentProcess.HandleCount.ToString(),
-			(CurrentProcess.PrivateMemorySize / 1024).ToString(),
-			FormatTime(CurrentProcess.UserProcessorTime),
-			FormatTime(CurrentProcess.PrivilegedProcessorTime),
-			FormatTime(CurrentProcess.TotalProcessorTime)
-		);
+		// private bytes in KB, e.g. 3,145,728 bytes shows as 3072. A process that cannot be read
+		// (denied, exited, or on a remote machine) prints an error row in place of its own.
+		try
+		{
+			Console.WriteLine
+			(
+				g_szFormat,
+				CurrentProcess.Id.ToString(),
+				CurrentProcess.ProcessName,
+				CurrentProcess.BasePriority.ToString(),
+				CurrentProcess.Threads.Count.ToString(),
+				CurrentProcess.HandleCount.ToString(),
+				(CurrentProcess.PrivateMemorySize64 / 1024).ToString(),
+				FormatTime(CurrentProcess.UserProcessorTime),
+				FormatTime(CurrentProcess.PrivilegedProcessorTime),
+				FormatTime(CurrentProcess.TotalProcessorTime)
+			);
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine("Error: {0}", e.Message);
+		}
 	}
 
 	/********************************************************************
