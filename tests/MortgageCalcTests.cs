@@ -15,6 +15,14 @@ public class MortgageCalcTests
 	}
 
 	[Fact]
+	public void ZeroInterestSpreadsTheAmountOverTheMonths()
+	{
+		MortgagePayments m = new MortgageCalc().CalculateMortgage(12000, 10, 0, 0, 0);
+		Assert.Equal(100, m.MonthlyPI);
+		Assert.Equal(100, m.MonthlyTotal);
+	}
+
+	[Fact]
 	public void ExamplePrintsThePayments()
 	{
 		string output = Repo.Run(Repo.PathOf("006_TeldetixUtilities", "example", "bin", "Debug", "net48", "MortgageExample.exe"), "");

@@ -9,9 +9,10 @@ namespace Teldetix.Utilities
     public class MortgageCalc
     {
         /// <summary>
-        /// Truncates down to cents: 12.349 gives 12.34.
+        /// Truncates down to cents: 12.349 gives 12.34; the count of cents is first rounded to nine
+        /// places, so a share such as 3.48 / 12 that lands just below 0.29 still gives 0.29.
         /// </summary>
-        private double floor(double num) => Math.Floor(num * 100) / 100;
+        private double floor(double num) => Math.Floor(Math.Round(num * 100, 9)) / 100;
         
         public MortgagePayments CalculateMortgage(
             double amount, double years, double interest,
@@ -28,7 +29,9 @@ namespace Teldetix.Utilities
             MortgagePayments m = new MortgagePayments();
             m.MonthlyInsurance = floor(annualInsurance / 12);
             m.MonthlyTax = floor(annualTax / 12);
-            m.MonthlyPI = floor(amount * monthlyInterest / (1.0-(1.0 / powerFactor)));
+            // Without interest the amount is shared evenly over the months counted above.
+            m.MonthlyPI = floor(monthlyInterest == 0 ? amount / Math.Ceiling(years*12) :
+                amount * monthlyInterest / (1.0-(1.0 / powerFactor)));
             // Must run after the three parts are set, since it sums them.
             m.Total();
             return m;
