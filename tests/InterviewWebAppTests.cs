@@ -127,7 +127,7 @@ public class InterviewWebAppTests
 		string body = browser.Text("bodyEdit");
 		Assert.StartsWith("Dear Jane Doe,", body);
 		Assert.Contains("meet the Design team", body);
-		Assert.Contains("http://localhost/CandidateSchedulingApp/CandidateScheduling.aspx?FlowId=" + Flow + "&email=jane.doe@example.com", body);
+		Assert.Contains("http://localhost/CandidateSchedulingApp/CandidateScheduling.aspx?FlowId=" + Flow + "&email=jane.doe%40example.com", body);
 		Assert.Equal(new[] { "jane.doe@example.com" }, Options("targetList"));
 
 		string cc1 = "cc1-" + suffix + "@example.com", cc2 = "cc2-" + suffix + "@example.com";

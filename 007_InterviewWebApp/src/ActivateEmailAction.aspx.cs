@@ -115,9 +115,9 @@ namespace InterviewWebApp
 				// the body makes string.Format throw FormatException.
 				bodyEdit.Text += string.Format( paramDoc.SelectSingleNode("//ActionSection/MessageBody").InnerText, groupName);
 				bodyEdit.Text += "\n\n";
-				// The scheduling link carries the flow id and the candidate's e-mail as query
-				// values.
-				bodyEdit.Text += "http://localhost/CandidateSchedulingApp/CandidateScheduling.aspx?FlowId=" + _FlowId.ToString() + "&email=" + candidateEmail;
+				// The scheduling link carries the flow id and the candidate's e-mail, URL-encoded, as
+				// query values.
+				bodyEdit.Text += "http://localhost/CandidateSchedulingApp/CandidateScheduling.aspx?FlowId=" + _FlowId.ToString() + "&email=" + Server.UrlEncode(candidateEmail);
 				bodyEdit.Text += "\n\nSincerely,\n\n";
 				// The candidate's e-mail is pre-filled as the only recipient; an empty e-mail
 				// still adds an empty entry.
