@@ -22,8 +22,9 @@ namespace BackgroundProcess
         public delegate void FileFoundEventHandler(object sender, FileFoundEventArgs e);
 
         /// <summary>
-        /// Backing delegate for ErrorEncountered; ScanDirectory reads it directly and raises the
-        /// event only when at least one handler is attached.
+        /// Backing delegate for ErrorEncountered; ScanDirectory reads it once into a local and raises
+        /// the event only when at least one handler is attached, so a handler removed meanwhile
+        /// cannot leave it calling null.
         /// </summary>
         private ErrorEncounteredEventHandler ErrorEncounteredEvent;
 
@@ -109,9 +110,10 @@ namespace BackgroundProcess
                     for (int len = array.Length; i < len; i++)
                     {
                         string name = array[i];
-                        if (this.FileFoundEvent != null)
+                        FileFoundEventHandler fileFound = this.FileFoundEvent;
+                        if (fileFound != null)
                         {
-                            this.FileFoundEvent(this, new FileFoundEventArgs(name));
+                            fileFound(this, new FileFoundEventArgs(name));
                         }
                     }
                 }
@@ -126,9 +128,10 @@ namespace BackgroundProcess
             {
                 // Errors such as a denied folder are reported and the method goes on to list
                 // subfolders, since the two listings sit in separate try blocks.
-                if (this.ErrorEncounteredEvent != null)
+                ErrorEncounteredEventHandler errorEncountered = this.ErrorEncounteredEvent;
+                if (errorEncountered != null)
                 {
-                    this.ErrorEncounteredEvent(this, new ErrorEventArgs(ex.Message));
+                    errorEncountered(this, new ErrorEventArgs(ex.Message));
                 }
             }
             try
@@ -153,11 +156,12 @@ namespace BackgroundProcess
             }
             catch (Exception ex)
             {
-                if (this.ErrorEncounteredEvent != null)
+                ErrorEncounteredEventHandler errorEncountered = this.ErrorEncounteredEvent;
+                if (errorEncountered != null)
                 {
                     // Only the message text is passed, not the folder path or the exception
                     // itself.
-                    this.ErrorEncounteredEvent(this, new ErrorEventArgs(ex.Message));
+                    errorEncountered(this, new ErrorEventArgs(ex.Message));
                 }
             }
         }
