@@ -88,7 +88,7 @@ namespace BackgroundProcess
             {
                 this.ScanDirectory(this.m_StartingDirectory);
             }
-            catch (ThreadInterruptedException ex)
+            catch (ThreadInterruptedException)
             {
             }
         }
@@ -103,18 +103,12 @@ namespace BackgroundProcess
             try
             {
                 names = Directory.GetFiles(dir);
-                checked
+                foreach (string name in names)
                 {
-                    int i = 0;
-                    string[] array = names;
-                    for (int len = array.Length; i < len; i++)
+                    FileFoundEventHandler fileFound = this.FileFoundEvent;
+                    if (fileFound != null)
                     {
-                        string name = array[i];
-                        FileFoundEventHandler fileFound = this.FileFoundEvent;
-                        if (fileFound != null)
-                        {
-                            fileFound(this, new FileFoundEventArgs(name));
-                        }
+                        fileFound(this, new FileFoundEventArgs(name));
                     }
                 }
             }
@@ -137,17 +131,11 @@ namespace BackgroundProcess
             try
             {
                 names = Directory.GetDirectories(dir);
-                checked
+                foreach (string name in names)
                 {
-                    int i = 0;
-                    string[] array = names;
-                    for (int len = array.Length; i < len; i++)
-                    {
-                        string name = array[i];
-                        // Any non-interrupt failure inside the child call is caught within that
-                        // call, so sibling folders are still visited.
-                        this.ScanDirectory(name);
-                    }
+                    // Any non-interrupt failure inside the child call is caught within that
+                    // call, so sibling folders are still visited.
+                    this.ScanDirectory(name);
                 }
             }
             catch (ThreadInterruptedException ex)
