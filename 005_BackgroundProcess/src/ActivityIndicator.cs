@@ -70,13 +70,7 @@ namespace BackgroundProcess
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (this._NoProgressBar1 != null)
-                {
-                }
                 this._NoProgressBar1 = value;
-                if (this._NoProgressBar1 != null)
-                {
-                }
             }
         }
         private Label _lblMessage;
@@ -91,13 +85,7 @@ namespace BackgroundProcess
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (this._lblMessage != null)
-                {
-                }
                 this._lblMessage = value;
-                if (this._lblMessage != null)
-                {
-                }
             }
         }
         private Button _cancelBtn;

@@ -144,10 +144,9 @@ namespace BackgroundProcess
         {
             if (this.myHandler != null)
             {
-                var objArgs = new object[] { e.Message };
                 // Invoke runs the delegate on the thread that owns this form and waits for it to
                 // finish, keeping the scanner from outrunning the display.
-                base.Invoke(this.myHandler, objArgs);
+                base.Invoke(this.myHandler, new object[] { e.Message });
                 // Prints the scanning thread's name, "Background Thread" when StartScan set it, to
                 // show where this handler runs.
                 Debug.WriteLine(Thread.CurrentThread.Name);
@@ -158,8 +157,7 @@ namespace BackgroundProcess
         {
             if (this.myHandler != null)
             {
-                var objArgs = new object[] { e.File };
-                base.Invoke(this.myHandler, objArgs);
+                base.Invoke(this.myHandler, new object[] { e.File });
                 Debug.WriteLine(Thread.CurrentThread.Name);
             }
         }
