@@ -358,8 +358,7 @@ namespace Extensions.Win32
         /// </summary>
         public static string GetProcessCmdLine(int PID)
         {
-            int nFlags = (int)(eDesiredAccess.PROCESS_QUERY_INFORMATION | eDesiredAccess.PROCESS_VM_READ);
-            int hProcess = Wrappers.OpenProcess((eDesiredAccess)nFlags, false, PID);
+            int hProcess = Wrappers.OpenProcess(eDesiredAccess.PROCESS_QUERY_INFORMATION | eDesiredAccess.PROCESS_VM_READ, false, PID);
             if (0 == hProcess)
                 return null;
             string sCommandLine = _GetProcessCmdLine(hProcess);
@@ -371,8 +370,7 @@ namespace Extensions.Win32
         #region Owner of a process
         public static string GetProcessOwner(int PID)
         {
-            int nFlags = (int)(eDesiredAccess.PROCESS_QUERY_INFORMATION | eDesiredAccess.PROCESS_VM_READ);
-            int hProcess = Wrappers.OpenProcess((eDesiredAccess)nFlags, false, PID);
+            int hProcess = Wrappers.OpenProcess(eDesiredAccess.PROCESS_QUERY_INFORMATION | eDesiredAccess.PROCESS_VM_READ, false, PID);
             if (0 == hProcess)
                 return "?";
 
@@ -391,7 +389,7 @@ namespace Extensions.Win32
                 int nTokenInfSize = 0;
                 // The first call passes no buffer and a length of 0 only to learn the required
                 // size in nTokenInfSize. Its bool result is not used.
-                bool bRes = GetTokenInformation(hToken, TOKEN_INFORMATION_CLASS.TokenUser, 0, 0, ref nTokenInfSize);
+                GetTokenInformation(hToken, TOKEN_INFORMATION_CLASS.TokenUser, 0, 0, ref nTokenInfSize);
 
                 //When the buffer is too small, the Windows API returns an error 122
                 int nLastError = Marshal.GetLastWin32Error();
@@ -488,8 +486,7 @@ namespace Extensions.Win32
             int result = 0;
             try
             {
-                int flags = (int)(eDesiredAccess.PROCESS_QUERY_INFORMATION);
-                int phandle = Wrappers.OpenProcess((eDesiredAccess)flags, false, PID);
+                int phandle = Wrappers.OpenProcess(eDesiredAccess.PROCESS_QUERY_INFORMATION, false, PID);
                 if (phandle != 0)
                 {
                     result = GetGuiResources(phandle, type);
