@@ -93,7 +93,7 @@ namespace InterviewWebApp
 			{
 				// Payloads without an ID attribute are skipped, and IDs are compared
 				// case-sensitively.
-				idAttr = (XmlAttribute) node.Attributes["ID"];
+				idAttr = node.Attributes["ID"];
 				if( idAttr  != null)
 				{
 					if( String.Compare(idAttr.Value, "CandidateName") == 0 )

@@ -32,7 +32,7 @@ namespace InterviewWebApp
         /// Service proxy used to fetch the task message and to send the edited message back; every
         /// answer path depends on it.
         /// </summary>
-        private global::InterviewWebApp.Hws.HwsService _HwsService;
+        private HwsService _HwsService;
         protected System.Web.UI.WebControls.Label Label2;
         protected System.Web.UI.WebControls.RadioButton approveRadio;
         protected System.Web.UI.WebControls.RadioButton disapproveRadio;
